@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class PowerUpMove : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (Player.gameState != Constant.State_Pause && Player.gameState != Constant.State_Gameover)
+        {
+            // Removes power-ups 50 units behind the player and sets ItemManager.ItemId back to 0.
+            if (this.transform.position.z <= GameObject.Find("Player").transform.position.z - 50)
+            {
+                Destroy(this.gameObject);
+                ItemManager.ItemId = 0;
+            }
+        }
+	}
+}
