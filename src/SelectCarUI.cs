@@ -49,8 +49,8 @@ public class SelectCarUI : MonoBehaviour
     }
 
     /// <summary>
-    /// An unlocked car goes on to scene 5. Otherwise the locked branch saves coins and marks the
-    /// car as owned through SetMsg fields 6 and 5.
+    /// An unlocked car goes on to scene 5. Otherwise, with enough coins, the locked branch spends the
+    /// price, saves the coins and marks the car as owned through SetMsg fields 6 and 5.
     /// </summary>
     void OnPlayBuyClick()
     {   
@@ -60,9 +60,9 @@ public class SelectCarUI : MonoBehaviour
             Application.LoadLevel(5);
 
         }
-        else if (Player.coins != int.Parse(GameConfig.carData[Player.selecetIndex - 1].price))
+        else if (Player.coins >= int.Parse(GameConfig.carData[Player.selecetIndex - 1].price))
         {
-            Player.coins += int.Parse(GameConfig.carData[Player.selecetIndex - 1].price);
+            Player.coins -= int.Parse(GameConfig.carData[Player.selecetIndex - 1].price);
             PlayerPrefs.SetInt("Coins", Player.coins);
             GameConfig.self.SetMsg(6, "1");
             GameConfig.self.SetMsg(5, "OWNED");

@@ -69,8 +69,9 @@ public class UpGradeUI : MonoBehaviour {
 			UpGradeStart.UpGradeLevel[itemindex] ++;
 			Debug.LogError(UpGradeStart.UpGradeLevel[0] +"|" + UpGradeStart.UpGradeLevel[1] +"|" + UpGradeStart.UpGradeLevel[2] +"|" + UpGradeStart.UpGradeLevel[3]);	
 			UpGradeStart.itemindex = itemindex;
-			// Progress is saved right after each purchase.
+			// Progress and the coins spent are saved right after each purchase.
 			UpGradeStart.adddata();
+			PlayerPrefs.SetInt("Coins", Player.coins);
 		}
 	}
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -20,11 +21,49 @@ public class Sandbox
 	}
 
 	readonly Context context = new Context ();
+	readonly string prefs;
+	public dynamic host;
 
-	public Sandbox ()
+	// A first run, or with a previous sandbox the next run of the same install.
+	public Sandbox (Sandbox previous = null)
 	{
-		string prefs = Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".txt");
+		prefs = previous != null ? previous.prefs : Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".txt");
 		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", prefs);
+	}
+
+	// Starts the host at level 0 and returns its first screen.
+	public string Start ()
+	{
+		host = Activator.CreateInstance (Type ("Runner"));
+		return host.Screen ();
+	}
+
+	// Types the commands; returns what the host printed.
+	public string Run (params string[] commands)
+	{
+		string printed = "";
+		foreach (string command in commands)
+			printed += host.Run (command);
+		return printed;
+	}
+
+	// What a widget shows on the last screen printed, by name (within the panel when one is named), or
+	// null when it is not shown.
+	public static string Value (string screen, string name, string panel = "")
+	{
+		Match m = Regex.Match (screen, "^" + panel + ".*?[: ]" + name + "=(\\S*)", RegexOptions.Multiline | RegexOptions.RightToLeft);
+		return m.Success ? m.Groups [1].Value : null;
+	}
+
+	public static bool Shows (string screen, string name)
+	{
+		return Regex.IsMatch (screen, "[: ]" + name + "(\\s|$)");
+	}
+
+	// Writes a saved value, as a previous run would have.
+	public void Save (string key, object value)
+	{
+		Type ("UnityEngine.PlayerPrefs").GetMethod (value is int ? "SetInt" : "SetString").Invoke (null, new[] { key, value });
 	}
 
 	public Type Type (string name)
