@@ -20,6 +20,7 @@ public class Runner
 		Register (1, Scenes.SelectCar);
 		Register (5, Scenes.Upgrades);
 		Register (2, Scenes.Shop);
+		Register (3, Scenes.Race);
 		Register (4, Scenes.TopScores);
 		Engine.Load (0);
 		Engine.Frame ();

@@ -306,15 +306,16 @@ public class MainGameUI : MonoBehaviour
     
     }
     /// <summary>
-    /// Each purchase raises buyLifeMoney by 200, so the next one costs more. The refill uses the
-    /// selected car's full life value and puts the race back to normal.
+    /// A life is bought only with enough coins, and buyLifeMoney is spent. Each purchase raises
+    /// buyLifeMoney by 200, so the next one costs more. The refill uses the selected car's full life
+    /// value and puts the race back to normal.
     /// </summary>
     private void OnBuyLifeClick()
     {
-        if (Player.coins != buyLifeMoney)
+        if (Player.coins >= buyLifeMoney)
         {
             SoundsManager.self.PlayGameMusic();
-            Player.coins += buyLifeMoney;
+            Player.coins -= buyLifeMoney;
             buyLifeMoney+=200;
             PlayerPrefs.SetInt("Coins", Player.coins);
             Player.self.AddLife(int.Parse(GameConfig.carData[Player.selecetIndex - 1].life));

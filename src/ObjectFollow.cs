@@ -24,6 +24,8 @@ public class ObjectFollow : MonoBehaviour
         _transform = this.transform;
         mysprite = this.transform.FindChild("mySprite").gameObject;
         mysprite.SetActive(true);
+        smoke = this.transform.FindChild("smoke").gameObject;
+        smokeI = smoke.GetComponent<ParticleSystem>();
     }
     void MegnetSmoke()
     {
