@@ -24,17 +24,11 @@ namespace UnityEngine
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator * (Vector3 a, float f) { return new Vector3 (a.x * f, a.y * f, a.z * f); }
-		public static Vector3 operator * (float f, Vector3 a) { return a * f; }
 
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t)
 		{
 			t = Mathf.Clamp01 (t);
 			return a + (b - a) * t;
-		}
-
-		public override string ToString ()
-		{
-			return "(" + x.ToString ("0.00") + ", " + y.ToString ("0.00") + ", " + z.ToString ("0.00") + ")";
 		}
 	}
 
