@@ -101,7 +101,7 @@ public static partial class Scenes
 				start.Spriteg [i] = Make ("g" + (i + 1), start.myGameObject).AddComponent<UISprite> ();
 			start.Spritebg2 = Hidden ("max" + (k + 1), slot);
 		}
-		Make ("bg", panel).AddComponent<Upgradebgset> ();
+		Make ("bgset", panel).AddComponent<Upgradebgset> ().bg = Hidden ("bg", panel);
 	}
 
 	// Level 2: the shop; a random box and four items, priced here.

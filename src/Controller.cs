@@ -132,10 +132,10 @@ public class Controller : MonoBehaviour
 			if (Player.IsReward) {
 				num = Player.rewardY;
 			} else {
-				num = 0;
+				num = curstate == 5 ? _transform.position.y : 0;
 			}
-			// Height is pinned each frame to rewardY or to 0, so any jump offset from the previous
-			// frame is overwritten here before do_jump3 runs.
+			// Height is pinned each frame to rewardY, or to 0 unless a jump is running; do_jump3
+			// then moves the jump on from the height it left.
 			_transform.position = new Vector3 (_transform.position.x, num, _transform.position.z + Constant.PLAYER_SPEED * 0.02f * Player.self.GetRatio ());
 		} else {
 			SoundsManager.self.StopFadongjiSound (gameObject);
@@ -255,7 +255,7 @@ if (Player.gameState == Constant.State_Normal) {
 	// Transitions depend on the state from the previous frame; the checks for both inputs come
 	// first and return early, so a single input does not overwrite state 3.
 	if (preButtonState == 0) {
-		if (Input.GetKeyDown (KeyCode.A) || MainGameUI.leftRelease) {
+		if (Input.GetKeyDown (KeyCode.A) || MainGameUI.leftPress) {
 			if (Input.GetKeyDown (KeyCode.D) || MainGameUI.rightPress) {
 				buttonState = 3;
 				CarEffects.isLeftLights = false;

@@ -159,9 +159,9 @@ public class EnemyAI : MonoBehaviour
 						AICarLeftMove (350, 1.5f);
 					}
 				}
-				// Snapping back ends once x is within 0.01 of any lane centre: -4.2, -2.1, 0, 2.1
-				// or 4.2.
-				if ((((Mathf.Abs (AICar.transform.position.x - -4.2f) <= 0.01f || Mathf.Abs (AICar.transform.position.x - -2.1f) <= 0.01f) || (Mathf.Abs (AICar.transform.position.x) <= 0.01f || Mathf.Abs (AICar.transform.position.x - 2.1f) <= 0.01f)) || Mathf.Abs (AICar.transform.position.x - 4.2f) <= 0.01f)) {
+				// Snapping back ends once x is within one step (1.5 per second) of any lane centre:
+				// -4.2, -2.1, 0, 2.1 or 4.2; a step can pass the centre.
+				if ((((Mathf.Abs (AICar.transform.position.x - -4.2f) <= Time.deltaTime * 1.5f || Mathf.Abs (AICar.transform.position.x - -2.1f) <= Time.deltaTime * 1.5f) || (Mathf.Abs (AICar.transform.position.x) <= Time.deltaTime * 1.5f || Mathf.Abs (AICar.transform.position.x - 2.1f) <= Time.deltaTime * 1.5f)) || Mathf.Abs (AICar.transform.position.x - 4.2f) <= Time.deltaTime * 1.5f)) {
 					isBackToNearTrack = false;
 					backToNearState = 0;
 				}

@@ -90,6 +90,7 @@ public class Player : MonoBehaviour
     {
         IsReward = false;
         rewardY = 50;
+        flg = 1;
         self = this;
         shade = transform.FindChild("shade").gameObject;
         shade.SetActive(false);

@@ -20,12 +20,13 @@ public class SelectCarUI : MonoBehaviour
 
 
     /// <summary>
-    /// Every visit to this screen resets the selection to car 1. The kuang frame for car 1 is not
-    /// reactivated here.
+    /// Every visit to this screen resets the selection to car 1, and its kuang frame with it.
     /// </summary>
     void OnEnable()
 	{
+        kuang[Player.selecetIndex - 1].SetActive(false);
         Player.selecetIndex = 1;
+        kuang[0].SetActive(true);
         ChangeCar();
    }
 

@@ -25,9 +25,9 @@ public class SmoothMove : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        // Refuel amount starts at 55 and is never below 40; example: at distance 30000 the test
-        // gives 35, so it is 40.
-        addLifeValue = (40 > (55 - Player.distance/1500)) ? 40 : (55 - Player.distance/3000);
+        // Refuel amount starts at 55 and is never below 40; example: at distance 30000 it is 45,
+        // and from 45000 on it is 40.
+        addLifeValue = (40 > (55 - Player.distance/3000)) ? 40 : (55 - Player.distance/3000);
         if (Player.gameState == Constant.State_Normal)
         {
             //canshu Player.num  选择当前基础块的块数    type当前路段（四种）  index当前块的位置

@@ -433,9 +433,7 @@ public class TriggerCheck : MonoBehaviour {
 				
 				LeftAni(target2);
 				
-				// This branch steps by 8, giving 45 iterations, against 20 in the other branch, so
-				// the car travels farther.
-				for(int i = 0 ; i < 360 ; i += 8){
+				for(int i = 0 ; i < 360 ; i += 18){
 					
 					yield return new WaitForSeconds(0.01f) ;
 					

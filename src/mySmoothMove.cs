@@ -10,6 +10,7 @@ public class mySmoothMove : MonoBehaviour {
 
 	GameObject _player;
 	Transform _transform;
+	bool isFirst = true;
 
 	// Use this for initialization
 	void Start () {
@@ -25,7 +26,8 @@ public class mySmoothMove : MonoBehaviour {
 			// ahead of the player.
 			if(type == 1 && index == 6){
 				dis = _transform.position.z - _player.transform.position.z;
-				if(dis < 5){
+				if(dis < 5 && isFirst){
+					isFirst = false;
 					startdraw();
 					
 				}

@@ -90,6 +90,15 @@ public class MenuTests
 		screen = game.Run ("show");
 		Assert.Equal ("0", Sandbox.Value (screen, "coins"));
 		Assert.Equal ("2.000", Sandbox.Value (screen, "price1"));
+
+		// The first slot's background shows once the slot reaches level 9.
+		game.Save ("Coins", 5000);
+		game.Save ("UpGradeLevel1", 8);
+		screen = game.Run ("click OnBackClick", "click OnPlayBuyClick", "wait 0.2", "show");
+		Assert.False (Sandbox.Shows (screen, "bg"));
+		screen = game.Run ("click OnUpGrade1Click", "wait 0.2", "show");
+		Assert.Equal ("6.000", Sandbox.Value (screen, "price1"));
+		Assert.True (Sandbox.Shows (screen, "bg"));
 	}
 
 	[Fact]

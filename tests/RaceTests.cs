@@ -87,7 +87,7 @@ public class RaceTests
 		Assert.Equal (3, game.Track);
 		Assert.InRange (Sandbox.Car (game.Run ("show"), "x"), -0.2f, 0.2f);
 
-		Assert.InRange (Sandbox.Car (game.Run ("press J", "wait 0.2", "show"), "y"), 0.05f, 1.5f);
+		Assert.InRange (Sandbox.Car (game.Run ("press J", "wait 0.5", "show"), "y"), 1f, 1.5f);
 		Assert.Equal (0, Sandbox.Car (game.Run ("release J", "wait 1.5", "show"), "y"));
 
 		game.Run ("click onRightPress", "wait 0.1", "click onRightRelease", "wait 0.5");
@@ -383,6 +383,7 @@ public class RaceTests
 		first.Save ("Score_0", "99999991");
 		Sandbox game = new Sandbox (first);
 		game.Race ();
+		game.Set ("Player", "getCoin", 600);
 		Assert.True (OutOfFuel (game, 120));
 		string screen = game.Run ("click OnOverClick", "show");
 		Assert.DoesNotContain ("WinPanel", screen);
@@ -393,6 +394,13 @@ public class RaceTests
 		screen = game.Run ("click OnAgainBtnClick");
 		Assert.StartsWith ("level 3", screen);
 		Assert.Contains ("state Ready", screen);
+
+		// The new race's score steps are 3000 then 7000 again, though the first race passed one.
+		game.Run ("wait 4");
+		game.Set ("Player", "getCoin", 600);
+		game.Run ("wait 0.1");
+		game.Set ("Player", "getCoin", 1400);
+		Assert.Equal (2, Regex.Matches (game.Run ("wait 0.1", "show"), "\\bwudijiasu\\b").Count);
 	}
 
 	[Fact]
@@ -410,7 +418,9 @@ public class RaceTests
 		Assert.Equal (52, game.Find ("ObjectFollow").transform.position.y);
 
 		Assert.True (game.Drive (40, () => !game.Get ("Player", "IsReward")));
-		Assert.Equal (0, Sandbox.Car (game.Run ("wait 0.5", "show"), "y"));
+		screen = game.Run ("wait 0.5", "show");
+		Assert.Equal (0, Sandbox.Car (screen, "y"));
+		Assert.Single (Regex.Matches (screen, "\\bwudijiasu\\b"));
 		Assert.Null (game.Find ("cloud1"));
 		Assert.Equal (0, game.Errors);
 	}
