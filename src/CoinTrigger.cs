@@ -5,7 +5,7 @@ public class CoinTrigger : MonoBehaviour
 	public GameObject coinCircle;
 	private Transform _transform;
 	private GameObject player;
-	private GameObject a;
+	private GameObject circle;
 	private GameObject _gameObject;//是该脚本所挂有的GameObject
 	
 	//值不同的id，用于实现出现点随机
@@ -24,11 +24,11 @@ public class CoinTrigger : MonoBehaviour
 	{
 		if(other.tag == "Player")
 		{
-			a = (GameObject) Instantiate(coinCircle);
-			a.transform.localPosition = player.transform.position + new Vector3(0, 0.2f, 1.8f);
-			a.transform.localRotation = Quaternion.identity;
+			circle = (GameObject) Instantiate(coinCircle);
+			circle.transform.localPosition = player.transform.position + new Vector3(0, 0.2f, 1.8f);
+			circle.transform.localRotation = Quaternion.identity;
 			// The position was set before parenting, so it acts as a world position here.
-			a.transform.parent = player.transform;
+			circle.transform.parent = player.transform;
 			transform.renderer.enabled = false;
 			collider.enabled = false;
 			//当撞到金币的时候，立马初始化金币位置（重置金币位置）

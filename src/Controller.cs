@@ -13,13 +13,13 @@ public class Controller : MonoBehaviour
 	private int preTrack;
 	private float moveOfPress;
 	public GameObject chaoCheSparks;
-	private GameObject a;
+	private GameObject sparks;
 	public static GameObject player;
 	private Vector3 euler;
 	private float jumpY;
 	private int curstate;
 	private int jumptime;
-	public float aa;
+	public float carY;
 	//物理学运动参数
 	private float m_X; //位置x
 	
@@ -47,8 +47,8 @@ public class Controller : MonoBehaviour
 		_transform = transform;
 		player = this.gameObject;
 		Debug.Log("jumpY0:"+jumpY);
-		aa=_transform.position.y;
-		jumpY =aa+ 1.5f;
+		carY=_transform.position.y;
+		jumpY =carY+ 1.5f;
 	}
 
 	void Update ()
@@ -79,7 +79,7 @@ public class Controller : MonoBehaviour
 	void do_jump3(){
 		if (curstate == 5) {
 			
-			aa=_transform.position.y;
+			carY=_transform.position.y;
 			m_vY += m_aY;
 			m_Y += m_vY;
 			if(m_vY>0){
@@ -128,15 +128,15 @@ public class Controller : MonoBehaviour
 		// ratio, so the forward pace follows the frame rate.
 		if (Player.gameState != Constant.State_Pause && Player.gameState != Constant.State_Gameover) {
 			SoundsManager.self.PlayFadongjiSound (gameObject);
-			float num;
+			float height;
 			if (Player.IsReward) {
-				num = Player.rewardY;
+				height = Player.rewardY;
 			} else {
-				num = curstate == 5 ? _transform.position.y : 0;
+				height = curstate == 5 ? _transform.position.y : 0;
 			}
 			// Height is pinned each frame to rewardY, or to 0 unless a jump is running; do_jump3
 			// then moves the jump on from the height it left.
-			_transform.position = new Vector3 (_transform.position.x, num, _transform.position.z + Constant.PLAYER_SPEED * 0.02f * Player.self.GetRatio ());
+			_transform.position = new Vector3 (_transform.position.x, height, _transform.position.z + Constant.PLAYER_SPEED * 0.02f * Player.self.GetRatio ());
 		} else {
 			SoundsManager.self.StopFadongjiSound (gameObject);
 		}
@@ -391,12 +391,12 @@ void ChaChaCha ()
 {
 SoundsManager.self.PlayHaha ();
 Player.self.chaSpeedUp = true;
-a = (GameObject)Instantiate (chaoCheSparks);
+sparks = (GameObject)Instantiate (chaoCheSparks);
 // The sparks spawn next to the car that CheckCha last recorded and are then parented to the player
 // so they move with it.
-a.transform.localPosition = GameObject.Find (EnemyManager.self.lastCheckName).transform.position + new Vector3 (0, 0.2f, -1.8f);
-a.transform.localRotation = Quaternion.identity;
-a.transform.parent = player.transform;
+sparks.transform.localPosition = GameObject.Find (EnemyManager.self.lastCheckName).transform.position + new Vector3 (0, 0.2f, -1.8f);
+sparks.transform.localRotation = Quaternion.identity;
+sparks.transform.parent = player.transform;
 Player.self.chaState++;
 Player.self.chaLinkTime = 2f;
 // chaTime is set to 0.8, which blocks another near-miss bonus until it drops below 0.2.

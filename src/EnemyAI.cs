@@ -12,7 +12,7 @@ public class EnemyAI : MonoBehaviour
 	private GameObject player;
 	private Transform _transform;
 	private bool isFirstCheck;
-	private float bis;
+	private float offsetX;
 	public static bool isBackToNearTrack;
 	public static bool backToNearCheck;
 	public static int backToNearState;
@@ -47,19 +47,19 @@ public class EnemyAI : MonoBehaviour
 		// Swerving starts only beyond distance 1000, without invincibility and without a click,
 		// while this enemy is between 0 and 50 units ahead of the player.
 		if (Player.distance > 1000 && Player.powerup_invincible == false && TriggerCheck.isClickAI == false) {
-			float num = _gameObject.transform.position.z - player.transform.position.z;
-			if (num < 50 && num > 0) {
+			float ahead = _gameObject.transform.position.z - player.transform.position.z;
+			if (ahead < 50 && ahead > 0) {
 				if (isFirstCheck) {
 					// The side is chosen once per approach: an enemy on or right of the player
 					// moves left, otherwise it moves right; isFirstCheck is cleared again once the
 					// enemy leaves the window.
 					isFirstCheck = false;
-					bis = _transform.position.x - player.transform.position.x;
+					offsetX = _transform.position.x - player.transform.position.x;
 				}
 
-				if ((_transform.position.x > -2 * roadwide) && bis >= 0) {
+				if ((_transform.position.x > -2 * roadwide) && offsetX >= 0) {
 					AICarLeftMove (345, 2f);
-				} else if ((_transform.position.x < 2 * roadwide) && bis < 0) {
+				} else if ((_transform.position.x < 2 * roadwide) && offsetX < 0) {
 					AICarRightMove (15, 2f);
 				}
 

@@ -23,14 +23,14 @@ public class EnemyManager : MonoBehaviour
 			enemyArr = null;
 		}
 		enemyArr = new GameObject[18];
-		foreach (GameObject i in GameObject.FindGameObjectsWithTag("Enemy")) {
-			i.GetComponent<EnemyAI> ().isSleep = false;
-			enemyArr [i.GetComponent<EnemyAI> ().ID] = i;
-			i.transform.rotation = Quaternion.Euler (0, 0, 0);
+		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")) {
+			enemy.GetComponent<EnemyAI> ().isSleep = false;
+			enemyArr [enemy.GetComponent<EnemyAI> ().ID] = enemy;
+			enemy.transform.rotation = Quaternion.Euler (0, 0, 0);
 			// Enemies are spaced 20 apart by ID, starting 20 ahead of the player; ID 17 is 360
 			// ahead.
-			float new_z = 20 + player.transform.position.z + i.GetComponent<EnemyAI> ().ID * 20;
-			i.transform.position = new Vector3 (EnemyPosition [Random.Range (0, 5)], 0, new_z);
+			float new_z = 20 + player.transform.position.z + enemy.GetComponent<EnemyAI> ().ID * 20;
+			enemy.transform.position = new Vector3 (EnemyPosition [Random.Range (0, 5)], 0, new_z);
 		}
 	}
 
@@ -48,22 +48,22 @@ public class EnemyManager : MonoBehaviour
 		GameObject thisEnemy = enemyArr [(id + 17) % 18];
 		// The upper bound starts at 20 and drops by 1 every 2000 of distance, with a floor of 15.
 		// Random.Range on ints excludes it, so the gap is 10..19 at the start and 10..14 later.
-		int num1 = (15 > (20 - Player.distance / 2000)) ? 15 : (20 - Player.distance / 2000);
-		return new Vector3 (EnemyPosition [Random.Range (0, 5)], 0, thisEnemy.transform.position.z + Random.Range (10, num1));
+		int maxGap = (15 > (20 - Player.distance / 2000)) ? 15 : (20 - Player.distance / 2000);
+		return new Vector3 (EnemyPosition [Random.Range (0, 5)], 0, thisEnemy.transform.position.z + Random.Range (10, maxGap));
 	}
 
 	public bool CheckCha (int index)
 	{
-		foreach (GameObject i in enemyArr) {
-			if (i.transform.position.x < (EnemyPosition [index - 1] + 0.5f)) {
-				if (i.transform.position.x > (EnemyPosition [index - 1] - 0.5f)) {
-					if (i.transform.position.z - player.transform.position.z < 10) {
-						if (i.transform.position.z > player.transform.position.z + 2) {
+		foreach (GameObject enemy in enemyArr) {
+			if (enemy.transform.position.x < (EnemyPosition [index - 1] + 0.5f)) {
+				if (enemy.transform.position.x > (EnemyPosition [index - 1] - 0.5f)) {
+					if (enemy.transform.position.z - player.transform.position.z < 10) {
+						if (enemy.transform.position.z > player.transform.position.z + 2) {
 							// The same car can count again only if chaTime + 2 has passed,
 							// measured against Time.time.
-							if (lastCheckName != i.name || Time.time >= Player.self.chaTime + 2) {
+							if (lastCheckName != enemy.name || Time.time >= Player.self.chaTime + 2) {
 								if (TriggerCheck.isTrigger == false) {
-									lastCheckName = i.name;
+									lastCheckName = enemy.name;
 									return true;
 								}
 							}

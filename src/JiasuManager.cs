@@ -21,8 +21,8 @@ public class JiasuManager : MonoBehaviour {
 		// Any array from a previous run is replaced, and JiasuEnd works only on the current one.
 		_jiasucollider = new GameObject[carNum];
 		for(int i = 0;i<carNum;i++){
-			int geshu = Random.Range(0,jiasucollider.Length);
-			_jiasucollider[i] = (GameObject)Instantiate(jiasucollider[geshu], Vector3.zero, Quaternion.Euler(0, 0, 0));
+			int prefabIndex = Random.Range(0,jiasucollider.Length);
+			_jiasucollider[i] = (GameObject)Instantiate(jiasucollider[prefabIndex], Vector3.zero, Quaternion.Euler(0, 0, 0));
 			_jiasucollider[i].transform.position = getSinglePostion(i);
 		}
 	}
@@ -45,9 +45,9 @@ public class JiasuManager : MonoBehaviour {
 			}
 		}
 		// Regular enemies also block a spot when they are within 0.5 in x and 10 in z.
-		foreach(var _ta in EnemyManager.enemyArr){
-			if(Mathf.Abs(_ta.transform.position.x - pos.x) < 0.5f){
-				if(Mathf.Abs(_ta.transform.position.z - pos.z) < 10){
+		foreach(var enemy in EnemyManager.enemyArr){
+			if(Mathf.Abs(enemy.transform.position.x - pos.x) < 0.5f){
+				if(Mathf.Abs(enemy.transform.position.z - pos.z) < 10){
 					pos = getSinglePostion(index);
 				}
 			}

@@ -16,8 +16,8 @@ public class MainUI : MonoBehaviour
     {
         if (!GameObject.Find("SoundManager"))
         {
-                GameObject timeObject = Instantiate(MusicManager) as GameObject;
-                timeObject.name = MusicManager.name;
+                GameObject soundManager = Instantiate(MusicManager) as GameObject;
+                soundManager.name = MusicManager.name;
         }
         Adunion4Unity.Instance.showInterstitialAd("gamestart");
         Adunion4Unity.Instance.showBannerAd(7);

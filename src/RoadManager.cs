@@ -87,83 +87,83 @@ public class RoadManager : MonoBehaviour {
 
     void ClearRoad()
     {
-        GameObject o;
+        GameObject road;
         for (int i = 0; i < roadArr.Count; i++)
         {
             ArrayList tmpArr = (ArrayList)roadArr[i];
             for (int j = 0; j < tmpArr.Count; j++)
             {
-                o = (GameObject)tmpArr[j];
-                Destroy(o);
+                road = (GameObject)tmpArr[j];
+                Destroy(road);
             }
         }
     }
 
 	GameObject GetRoadByID(int id, Vector3 position,Quaternion rotation, int j)
 	{
-		GameObject roadIsSingle = null;
+		GameObject road = null;
 		if(id == 1)
 		{
             // With 16 tiles, index 13 gets the special prefab and index 15 gets the guochang
             // prefab; strip 2 also has its own first tile.
             if (j == ROAD_SINGLE_NUM - 3)
             {
-                roadIsSingle = Instantiate(Road1_13, position, rotation) as GameObject;
+                road = Instantiate(Road1_13, position, rotation) as GameObject;
             }
             else if( j == ROAD_SINGLE_NUM - 1)
             {
-                roadIsSingle = Instantiate(Road1_guochang, position, rotation) as GameObject;
+                road = Instantiate(Road1_guochang, position, rotation) as GameObject;
             }
             else
             {
-                roadIsSingle = Instantiate(Road1, position, rotation) as GameObject;
+                road = Instantiate(Road1, position, rotation) as GameObject;
             }
 		}
 		else if(id == 2)
 		{
             if (j == 0)
             {
-                roadIsSingle = Instantiate(Road2_1, position, rotation) as GameObject;
+                road = Instantiate(Road2_1, position, rotation) as GameObject;
             }
             else if (j == ROAD_SINGLE_NUM - 3)
             {
-                roadIsSingle = Instantiate(Road2_13, position, rotation) as GameObject;
+                road = Instantiate(Road2_13, position, rotation) as GameObject;
             }
             else if (j == ROAD_SINGLE_NUM - 1)
             {
-                roadIsSingle = Instantiate(Road2_guochang, position, rotation) as GameObject;
+                road = Instantiate(Road2_guochang, position, rotation) as GameObject;
             }
             else
             {
-                roadIsSingle = Instantiate(Road2, position, rotation) as GameObject;
+                road = Instantiate(Road2, position, rotation) as GameObject;
             }
 		}
 		else if(id == 3)
 		{
             if (j == ROAD_SINGLE_NUM - 3)
             {
-                roadIsSingle = Instantiate(Road3_13, position, rotation) as GameObject;
+                road = Instantiate(Road3_13, position, rotation) as GameObject;
             }else if( j == ROAD_SINGLE_NUM - 1)
             {
-                roadIsSingle = Instantiate(Road3_guochang, position, rotation) as GameObject;
+                road = Instantiate(Road3_guochang, position, rotation) as GameObject;
             }  else {
-                roadIsSingle = Instantiate(Road3, position, rotation) as GameObject;
+                road = Instantiate(Road3, position, rotation) as GameObject;
             }
 		}
 		else if(id == 4)
 		{
             if (j == ROAD_SINGLE_NUM - 3)
             {
-                roadIsSingle = Instantiate(Road4_13, position, rotation) as GameObject;
+                road = Instantiate(Road4_13, position, rotation) as GameObject;
             }else if( j == ROAD_SINGLE_NUM - 1)
             {
-                roadIsSingle = Instantiate(Road4_guochang, position, rotation) as GameObject;
+                road = Instantiate(Road4_guochang, position, rotation) as GameObject;
             } else {
-                roadIsSingle = Instantiate(Road4, position, rotation) as GameObject;
+                road = Instantiate(Road4, position, rotation) as GameObject;
             }
 		}
 
-		return roadIsSingle;
+		return road;
 	}
 
 	// 滚动公路

@@ -70,21 +70,21 @@ public class myroadmanager : MonoBehaviour
 
     GameObject myGetRoadByID(int id, Vector3 position, Quaternion rotation, int j)
     {
-        GameObject roadIsSingle = null;
+        GameObject road = null;
         if (id == 1)
         {
             // With 8 tiles, index 6 (second to last) uses the special tile prefab; any id other
             // than 1 returns null and would fail on GetComponent.
             if (j == myROAD_SINGLE_NUM - 2)
             {
-                roadIsSingle = Instantiate(myRoad1_13, position, rotation) as GameObject;
+                road = Instantiate(myRoad1_13, position, rotation) as GameObject;
             }
             else
             {
-                roadIsSingle = Instantiate(myRoad1, position, rotation) as GameObject;
+                road = Instantiate(myRoad1, position, rotation) as GameObject;
             }
         }
-        return roadIsSingle;
+        return road;
     }
 
     // Update is called once per frame
