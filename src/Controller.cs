@@ -383,11 +383,11 @@ IEnumerator LeftCheckCha ()
 if (EnemyManager.self.CheckCha (track + 1)) {
 	yield return new WaitForSeconds (0.2f);
 	if (TriggerCheck.isTrigger == false && Player.self.chaTime < 0.2f) {
-		ChaChaCha ();
+		NearMissBonus ();
 	}
 }
 }
-void ChaChaCha ()
+void NearMissBonus ()
 {
 SoundsManager.self.PlayHaha ();
 Player.self.chaSpeedUp = true;
@@ -407,7 +407,7 @@ IEnumerator RightCheckCha ()
 if (EnemyManager.self.CheckCha (track - 1)) {
 	yield return new WaitForSeconds (0.2f);
 	if (TriggerCheck.isTrigger == false && Player.self.chaTime < 0.2f) {
-		ChaChaCha ();
+		NearMissBonus ();
 	}
 }
 }

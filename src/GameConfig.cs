@@ -22,7 +22,7 @@ public class GameConfig : MonoBehaviour
 		"car6|100|3|5|5|50000|0|5|0.074"
 	};
 	//初始化最高分
-	static string[] localDate_score = new string[] {
+	static string[] localData_score = new string[] {
 		"01",
 		"01",
 		"01",
@@ -61,7 +61,7 @@ public class GameConfig : MonoBehaviour
 				model.oilCost = msgs [8];
 				carData [i] = model;
 			}
-			for (int i=0; i < localDate_score.Length; i++) {
+			for (int i=0; i < localData_score.Length; i++) {
 				// Each stored score is an int string in the form score * 10 + car index.
 				ScoreList.Add (int.Parse (PlayerPrefs.GetString ("Score_" + i)));
 			}	
@@ -86,9 +86,9 @@ public class GameConfig : MonoBehaviour
 			PlayerPrefs.SetInt ("pengzhuangfangyu", 1);
 			PlayerPrefs.SetInt ("shuangbeijinbei", 1);
 			PlayerPrefs.SetInt ("Coins", 0);
-			for (int i=0; i < localDate_score.Length; i++) {
-				PlayerPrefs.SetString ("Score_" + i, localDate_score [i]);
-				Debug.Log ("Score_" + i + "  :  " + localDate_score [i]);
+			for (int i=0; i < localData_score.Length; i++) {
+				PlayerPrefs.SetString ("Score_" + i, localData_score [i]);
+				Debug.Log ("Score_" + i + "  :  " + localData_score [i]);
 			}
 			UpGradeStart.adddata ();
 			GetLocalConfig ();
@@ -119,7 +119,7 @@ public class GameConfig : MonoBehaviour
 
 	public bool  SetScore (int score)
 	{
-		for (int i=0; i < localDate_score.Length; i++) {
+		for (int i=0; i < localData_score.Length; i++) {
 			// The car index sits in the last digit, so dividing by 10 recovers the score; for
 			// example, 123 on car 2 is stored as 1232.
 			if (score > (ScoreList [i] / 10)) {
@@ -132,7 +132,7 @@ public class GameConfig : MonoBehaviour
 		}
 		// Inserting makes the list longer, and only the first four entries are saved, so the
 		// lowest score drops off.
-		for (int i=0; i < localDate_score.Length; i++) {
+		for (int i=0; i < localData_score.Length; i++) {
 			PlayerPrefs.SetString ("Score_" + i, ScoreList [i] + "");
 		}
 

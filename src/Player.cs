@@ -53,11 +53,11 @@ public class Player : MonoBehaviour
     public static int coins = 0;
     public static int getCoin = 0;
     public static float time = 0f;
-    private static int flg = 1;
-    private static int oldflg = 1;
+    private static int rewardStep = 1;
+    private static int oldRewardStep = 1;
 
     private GameObject mysaiche;
-    private int allscore = 3000;
+    private int nextRewardScore = 3000;
     private GameObject shade;
 
     public static BoxCollider boxCollider;
@@ -69,7 +69,7 @@ public class Player : MonoBehaviour
     // 修正后的distance
     private float pdistance;
 
-    public static int num;
+    public static int stationStrip;
 
     private CarModel carData;
 
@@ -90,7 +90,7 @@ public class Player : MonoBehaviour
     {
         IsReward = false;
         rewardY = 50;
-        flg = 1;
+        rewardStep = 1;
         self = this;
         shade = transform.FindChild("shade").gameObject;
         shade.SetActive(false);
@@ -135,14 +135,15 @@ public class Player : MonoBehaviour
             UpdatePowerUp();
             UpdateDistance();
 
-            // The integer division equals 1 only while the score is between allscore and twice it;
-            // allscore then grows by 3000 + 1000*(flg-1), so 3000 is followed by 7000, then 12000.
-            if (GetCurScore()>0 && (GetCurScore()) / allscore == 1)
+            // The integer division equals 1 only while the score is between nextRewardScore and
+            // twice it; nextRewardScore then grows by 3000 + 1000*(rewardStep-1), so 3000 is
+            // followed by 7000, then 12000.
+            if (GetCurScore()>0 && (GetCurScore()) / nextRewardScore == 1)
             {
                
-                Debug.Log("111111111111flg:" + flg);
-                flg++;
-                allscore = allscore + (3000 + 1000 * (flg - 1));
+                Debug.Log("111111111111flg:" + rewardStep);
+                rewardStep++;
+                nextRewardScore = nextRewardScore + (3000 + 1000 * (rewardStep - 1));
                 startdraw();
 
             }
@@ -205,7 +206,7 @@ public class Player : MonoBehaviour
         distance = 0;
         getCoin = 0;
         items = 0;
-        num = 1;
+        stationStrip = 1;
 
         powerup_invincible = false;
         // 1.06 is the normal collider width; power-up ends reset it to the same value.

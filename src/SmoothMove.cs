@@ -30,8 +30,8 @@ public class SmoothMove : MonoBehaviour {
         addLifeValue = (40 > (55 - Player.distance/3000)) ? 40 : (55 - Player.distance/3000);
         if (Player.gameState == Constant.State_Normal)
         {
-            //canshu Player.num  选择当前基础块的块数    type当前路段（四种）  index当前块的位置
-            if (Player.num == 2 && type == 2 && index == 14)
+            //canshu Player.stationStrip  选择当前基础块的块数    type当前路段（四种）  index当前块的位置
+            if (Player.stationStrip == 2 && type == 2 && index == 14)
             {
                 if (isFirst == true)
                 {
@@ -43,37 +43,37 @@ public class SmoothMove : MonoBehaviour {
                 if (dis < 5f)
                 {
                     AfterPassOilStation();
-                    Player.num = 3;
+                    Player.stationStrip = 3;
                 }
             }
 
-            if (Player.num == 3 && type == 3 && index == 14)
+            if (Player.stationStrip == 3 && type == 3 && index == 14)
             {
                 dis = _transform.position.z - _player.transform.position.z;
                 if (dis < 5f)
                 {
                     AfterPassOilStation();
-                    Player.num = 4;
+                    Player.stationStrip = 4;
                 }
             }
 
-            if (Player.num == 4 && type == 4 && index == 14)
+            if (Player.stationStrip == 4 && type == 4 && index == 14)
             {
                 dis = _transform.position.z - _player.transform.position.z;
                 if (dis < 5f)
                 {
                     AfterPassOilStation();
-                    Player.num = 1;
+                    Player.stationStrip = 1;
                 }
             }
 
-            if (Player.num == 1 && type == 1 && index == 14)
+            if (Player.stationStrip == 1 && type == 1 && index == 14)
             {
                 dis = _transform.position.z - _player.transform.position.z;
                 if (dis < 5f)
                 {
                     AfterPassOilStation();
-                    Player.num = 2;
+                    Player.stationStrip = 2;
                 }
             }
 

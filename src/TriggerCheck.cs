@@ -76,8 +76,8 @@ public class TriggerCheck : MonoBehaviour {
 				{
 					isTrigger = true ;
 					
-					// Ratio scales how far the car is thrown in collideAnimation; the defence
-					// power-up adds 0.1 in both branches.
+					// Ratio is the player's speed ratio after the hit; the defence power-up adds
+					// 0.1 in both branches.
 					float	ratio = 0f ;
 				
 					/// <summary>
@@ -145,7 +145,7 @@ public class TriggerCheck : MonoBehaviour {
 				Instantiate(Tire1,_transform.position + new Vector3(0,0.5f,0),Quaternion.Euler(270f,90f,0f));
 								
 				// Strong power-ups throw the car into the air instead of pushing it aside.
-				StartCoroutine(collideAnimation(other.gameObject,_gameObject));
+				StartCoroutine(FlyAwayAnimation(other.gameObject,_gameObject));
 			}
 			
 			/// <summary>
@@ -174,7 +174,7 @@ public class TriggerCheck : MonoBehaviour {
 				}
 				
 				Instantiate(Tire1,_transform.position + new Vector3(0,0.5f,0),Quaternion.Euler(270f,90f,0f));
-				StartCoroutine(collideAnimation(other.gameObject,_gameObject));
+				StartCoroutine(FlyAwayAnimation(other.gameObject,_gameObject));
 				
 				yield return new WaitForSeconds(0.2f);
 				// The defence is used up by one hit, 0.2 s after the throw starts.
@@ -534,7 +534,7 @@ public class TriggerCheck : MonoBehaviour {
 	/// @param	target1 :主角
 	/// 		target2:障碍
 	/// </summary>
-	public IEnumerator collideAnimation(GameObject target1,GameObject target2){
+	public IEnumerator FlyAwayAnimation(GameObject target1,GameObject target2){
 		
 		int flag = 1 ;
 		
