@@ -99,7 +99,6 @@ public class GameConfig : MonoBehaviour
 	{
 		string msg = PlayerPrefs.GetString ("CarModel" + Player.selecetIndex);
 		string[] msgs = msg.Split ('|');
-		msgs [index] = null;
 		msgs [index] = str;
 		// The rebuilt string ends with a trailing separator, which adds an empty tenth field;
 		// reading uses only the first nine.

@@ -67,7 +67,7 @@ public class JiasuManager : MonoBehaviour {
 		}
 		for(int i = 0;i<_jiasucollider.Length;i++){
 			Instantiate(TriggerCheck.self.Tire1,_jiasucollider[i].transform.position + new Vector3(0,0.5f,0), Quaternion.Euler(270,90, 0));
-			StartCoroutine(TriggerCheck.self.FlyAwayAnimation(_taget,_jiasucollider[i].gameObject));
+			StartCoroutine(TriggerCheck.self.FlyAwayAnimation(_taget,_jiasucollider[i]));
 		}
 		// Obstacles stay for one second so the collide animations can play before they are
 		// destroyed.

@@ -34,8 +34,8 @@ public class MainUI : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        ExitPanel.gameObject.SetActive(false);
-        MainPanel.gameObject.SetActive(true);
+        ExitPanel.SetActive(false);
+        MainPanel.SetActive(true);
     }
 
     void OnMainStartClick()
@@ -46,7 +46,7 @@ public class MainUI : MonoBehaviour
     void OnExitClick()
     {
         Adunion4Unity.Instance.showInterstitialAd("gameexit");
-        ExitPanel.gameObject.SetActive(true);
+        ExitPanel.SetActive(true);
     }
 
     /// <summary>
@@ -61,7 +61,7 @@ public class MainUI : MonoBehaviour
 
     void OnNoClick()
     {
-        ExitPanel.gameObject.SetActive(false);
+        ExitPanel.SetActive(false);
     }
 
     void OnScoreClick()

@@ -115,7 +115,7 @@ public class ObjectFollow : MonoBehaviour
         // The first assignment pins the camera 2.5 behind the target; the second reads that z back
         // and subtracts the eased distance, so both lines are needed.
         _transform.position = new Vector3(_transform.position.x, rewardpositionY, target.transform.position.z - 2.5f);  //摄像机Z轴距人物
-        _transform.position = new Vector3(_transform.position.x, rewardpositionY, _transform.transform.position.z - currentDistance);
+        _transform.position = new Vector3(_transform.position.x, rewardpositionY, _transform.position.z - currentDistance);
 
     }
 }

@@ -247,15 +247,15 @@ public class Player : MonoBehaviour
 
         if (ISTEST)
         {
-            selectedCar.transform.FindChild("carE").transform.FindChild("line01").renderer.enabled = false;
-            selectedCar.transform.FindChild("carE").transform.FindChild("line02").renderer.enabled = false;
-            selectedCar.transform.FindChild("carE").transform.FindChild("line03").renderer.enabled = false;
+            selectedCar.transform.FindChild("carE").FindChild("line01").renderer.enabled = false;
+            selectedCar.transform.FindChild("carE").FindChild("line02").renderer.enabled = false;
+            selectedCar.transform.FindChild("carE").FindChild("line03").renderer.enabled = false;
         }
         else
         {
-            selectedCar.transform.FindChild("car").transform.FindChild("line01").renderer.enabled = false;
-            selectedCar.transform.FindChild("car").transform.FindChild("line02").renderer.enabled = false;
-            selectedCar.transform.FindChild("car").transform.FindChild("line03").renderer.enabled = false;
+            selectedCar.transform.FindChild("car").FindChild("line01").renderer.enabled = false;
+            selectedCar.transform.FindChild("car").FindChild("line02").renderer.enabled = false;
+            selectedCar.transform.FindChild("car").FindChild("line03").renderer.enabled = false;
         }
 
         ItemManager.itemDelayTime = 8;
@@ -574,7 +574,7 @@ public class Player : MonoBehaviour
             {
                 ItemManager.ItemId = 0;
             }
-            ItemManager.isFirst = false;;
+            ItemManager.isFirst = false;
         }
 
     }

@@ -51,7 +51,6 @@ public class RoadManager : MonoBehaviour {
         }
         int i = 0;
 		int j = 0;
-        int allNumArrIndex = 0;
         GameObject preRoad = null;
 		for(i = 0; i < RoadNum; i++)
 		{
@@ -78,7 +77,6 @@ public class RoadManager : MonoBehaviour {
                 tmpRoad.GetComponent<SmoothMove>().index = j;
 				iArr.Add(tmpRoad);
                 preRoad = tmpRoad;
-                allNumArrIndex++;
 			}
             roadArr.Add(iArr);
 		}
@@ -185,12 +183,6 @@ public class RoadManager : MonoBehaviour {
         // Places the tile one RoadOffset (143.8) past the tile before it in the loop, which keeps
         // the chain tight when each tile is moved in turn.
         road.transform.position = new Vector3(road.transform.position.x, road.transform.position.y, preRoad.transform.position.z + RoadOffset);
-
-        if (id == 4) {
-            id = 0;
-        }
-        iArr = (ArrayList)roadArr[id];
-        road = (GameObject)iArr[index];
     }
 
 

@@ -82,12 +82,6 @@ public class SmoothMove : MonoBehaviour {
                 // Recycles a tile once the player is 200 units past it.
                 if (_player.transform.position.z - _transform.position.z > 200)
                 {
-
-                    int next = (type + 1) % 4;
-                    if (next == 0)
-                    {
-                        next = 4;
-                    }
                     RoadManager.self.UpdateRoad(type, index);
                 }
             }

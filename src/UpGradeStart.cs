@@ -105,10 +105,9 @@ public class UpGradeStart : MonoBehaviour {
 			string[] arrInfo = readUpGrdade.Split('|');
 			Debug.Log("arrInfo[0]:" + arrInfo[0]);
 			for(int j = 0; j < 10; j++){
-				string tempstr = "0";
 				// Missing or empty fields become "0", so short or absent saved strings still
 				// parse.
-				string arr = (j >= arrInfo.Length || arrInfo[j].Length == 0) ? tempstr : arrInfo[j];
+				string arr = (j >= arrInfo.Length || arrInfo[j].Length == 0) ? "0" : arrInfo[j];
 				UpGrade[i,j] = int.Parse(arr);
 			}
 		}

@@ -18,7 +18,7 @@ public class UpGradeUI : MonoBehaviour {
 				coins.text = Player.coins.ToString();
 			}
 			else if(Player.coins <1000000){
-				coins.text = ((Player.coins).ToString()).Insert((Player.coins).ToString().Length - 3,".");
+				coins.text = Player.coins.ToString().Insert(Player.coins.ToString().Length - 3,".");
 			}
 			else{
 			}
