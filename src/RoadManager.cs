@@ -175,7 +175,7 @@ public class RoadManager : MonoBehaviour {
 		GameObject road = (GameObject)iArr[index];
 
 
-        ArrayList tmpIndexArr = GetNextRoadIndex(id, index);
+        ArrayList tmpIndexArr = GetPreviousRoadIndex(id, index);
 
 
         iArr = (ArrayList)roadArr[(int)tmpIndexArr[0]];
@@ -186,7 +186,7 @@ public class RoadManager : MonoBehaviour {
     }
 
 
-	ArrayList GetNextRoadIndex(int id, int index)
+	ArrayList GetPreviousRoadIndex(int id, int index)
 	{
         ArrayList ret = new ArrayList();
 		// 处理索引为0 的公路

@@ -60,7 +60,7 @@ public class TriggerCheck : MonoBehaviour {
 				/// </summary>
 				if(gameObject.tag == "Enemy" && GetComponent<EnemyAI>().isAI == true)
 				{
-					// isClickAI is only ever set here, never cleared.
+					// Move clears isClickAI when the AI car is recycled.
 					isClickAI = true;
 					
 					if(GetComponent<EnemyAI>().isAI == true)

@@ -50,9 +50,9 @@ public class myroadmanager : MonoBehaviour
 
             if (i == 0 && j == 0)
             {
-                // The first tile is lifted to y = 50 and starts 20 units behind the player,
-                // matching the height Player.rewardY raises the car to.
-                position = new Vector3(0, 50, _player.transform.position.z - 20);
+                // The first tile is lifted to Player.rewardY, the height the car is raised to, and
+                // starts 20 units behind the player.
+                position = new Vector3(0, Player.rewardY, _player.transform.position.z - 20);
             }
             else
             {
